@@ -1,0 +1,32 @@
+using Autodesk.Revit.DB;
+using RalraVel.Core;
+using Revit.Elements;
+using CurveElement = Revit.Elements.CurveElement;
+
+namespace RalraVel.Geometry;
+
+public class CurveElementWrapper : ICurveWrapper<CurveElement>
+{
+    private Curve _revitCurve;
+    private CurveElement _curve;
+
+    public CurveElementWrapper(CurveElement curve)
+    {
+        Curve = curve;
+        // The cast assumes the wrapped element's internal element is a Revit curve element; any
+        // other element throws here.
+        RevitCurve = ((Autodesk.Revit.DB.CurveElement) curve.InternalElement).GeometryCurve;
+    }
+
+    public Curve RevitCurve
+    {
+        get => _revitCurve;
+        set => _revitCurve = value;
+    }
+
+    public CurveElement Curve
+    {
+        get => _curve;
+        set => _curve = value;
+    }
+}
