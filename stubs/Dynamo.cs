@@ -49,17 +49,11 @@ namespace Autodesk.DesignScript.Geometry
 
     public class Line : Curve
     {
-        private Line(Point startPoint, Point endPoint)
-        {
-            StartPoint = startPoint;
-            EndPoint = endPoint;
-        }
+        public static Line ByStartPointEndPoint(Point startPoint, Point endPoint) => new Line { StartPoint = startPoint, EndPoint = endPoint };
 
-        public static Line ByStartPointEndPoint(Point startPoint, Point endPoint) => new Line(startPoint, endPoint);
+        public Point StartPoint { get; private init; }
 
-        public Point StartPoint { get; }
-
-        public Point EndPoint { get; }
+        public Point EndPoint { get; private init; }
     }
 
     public class NurbsCurve : Curve
@@ -81,17 +75,11 @@ namespace Autodesk.DesignScript.Geometry
 
     public class BoundingBox
     {
-        private BoundingBox(Point minPoint, Point maxPoint)
-        {
-            MinPoint = minPoint;
-            MaxPoint = maxPoint;
-        }
+        public static BoundingBox ByCorners(Point min, Point max) => new BoundingBox { MinPoint = min, MaxPoint = max };
 
-        public static BoundingBox ByCorners(Point min, Point max) => new BoundingBox(min, max);
+        public Point MinPoint { get; private init; }
 
-        public Point MinPoint { get; }
-
-        public Point MaxPoint { get; }
+        public Point MaxPoint { get; private init; }
     }
 
     public abstract class Solid
@@ -101,16 +89,10 @@ namespace Autodesk.DesignScript.Geometry
     // A box between two corners.
     public class Cuboid : Solid
     {
-        private Cuboid(Point lowPoint, Point highPoint)
-        {
-            LowPoint = lowPoint;
-            HighPoint = highPoint;
-        }
+        public static Cuboid ByCorners(Point lowPoint, Point highPoint) => new Cuboid { LowPoint = lowPoint, HighPoint = highPoint };
 
-        public static Cuboid ByCorners(Point lowPoint, Point highPoint) => new Cuboid(lowPoint, highPoint);
+        internal Point LowPoint { get; private init; }
 
-        internal Point LowPoint { get; }
-
-        internal Point HighPoint { get; }
+        internal Point HighPoint { get; private init; }
     }
 }
