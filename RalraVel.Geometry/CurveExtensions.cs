@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using RalraVel.Core;
 
 namespace RalraVel.Geometry;
 
@@ -23,15 +24,14 @@ public static class CurveExtensions
         return new List<XYZ>
         {
             curve.Evaluate(0, true),
-            curve.Evaluate(0.5, true),
+            curve.Evaluate(NodeSettings.MidPointParameterNormalized, true),
             curve.Evaluate(1, true),
         };
     }
 
     public static NurbSpline CreateNurbsCurve(this HermiteSpline crvHermite)
     {
-        var crvNurbs = NurbSpline.Create(crvHermite);
-        return crvNurbs;
+        return NurbSpline.Create(crvHermite);
     }
 
     public static bool CoincidentStartPoints(this Autodesk.Revit.DB.Curve curve, Autodesk.Revit.DB.Curve otherCurve)

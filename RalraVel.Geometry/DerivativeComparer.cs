@@ -7,10 +7,10 @@ internal sealed class DerivativeComparer : ICurveComparer
 {
     private readonly Curve _curve;
 
-    private readonly List<double> _indices = new()
+    private readonly List<double> _normalizedParameters = new()
     {
         0,
-        0.5,
+        NodeSettings.MidPointParameterNormalized,
         1.0
     };
 
@@ -30,12 +30,12 @@ internal sealed class DerivativeComparer : ICurveComparer
         // in the same direction of travel.
         if (!coincidentStartPoints) testCurve = curveToCompare.CreateReversed();
 
-        foreach (var index in _indices)
+        foreach (var parameter in _normalizedParameters)
         {
             // BasisX is the first derivative at the normalized parameter, so the check compares
             // tangent vectors at start, middle and end.
-            var basisX = baseCurve.ComputeDerivatives(index, true).BasisX;
-            var otherBasisX = testCurve.ComputeDerivatives(index, true).BasisX;
+            var basisX = baseCurve.ComputeDerivatives(parameter, true).BasisX;
+            var otherBasisX = testCurve.ComputeDerivatives(parameter, true).BasisX;
 
             if (!basisX.IsAlmostEqualTo(otherBasisX))
                 return false;

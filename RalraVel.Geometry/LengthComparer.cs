@@ -8,7 +8,7 @@ internal sealed class LengthComparer : ICurveComparer
     /// <summary>
     /// This is an absolute length tolerance in Revit internal units.
     /// </summary>
-    private readonly double _tolerance = 3.280839895e-07;
+    private readonly double _tolerance = NodeSettings.ZeroTolerance;
 
     internal LengthComparer(Curve curve)
     {
