@@ -57,10 +57,10 @@ public class CurveCurveIntersector
             var currCurve = workingCurveStack.Pop();
             foreach (var testCurve in workingCurveStack)
             {
-                var cSets = currCurve.Intersect(testCurve, out var intersectionResults);
+                var comparisonResult = currCurve.Intersect(testCurve, out var intersectionResults);
                 // Only the Overlap result carries intersection points to collect; other results
                 // are skipped.
-                if (cSets != SetComparisonResult.Overlap)
+                if (comparisonResult != SetComparisonResult.Overlap)
                     continue;
 
                 var numResults = intersectionResults.Size;

@@ -27,8 +27,7 @@ internal sealed class CurveMatcher
         var results = new List<bool>();
         foreach (var curveComparer in curveComparers)
         {
-            var result = curveComparer.Evaluate(curveToCompare);
-            results.Add(result);
+            results.Add(curveComparer.Evaluate(curveToCompare));
         }
 
         return results.All(r => r);

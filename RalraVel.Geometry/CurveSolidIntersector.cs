@@ -19,15 +19,13 @@ public class CurveSolidIntersector<TResult>
     {
         // Conversion failures yield an empty list rather than an exception, which later sets
         // FailedToConvert.
-        var revitSolid = ProtoSolidExtensions.ToRevitSolid(solid, default(TessellatedShapeBuilderFallback));
+        _revitSolidList = ProtoSolidExtensions.ToRevitSolid(solid, default(TessellatedShapeBuilderFallback));
         _protoSolid = solid;
-        _revitSolidList = revitSolid;
 
-        //solidCurveIntersectionOptions
         _solidCurveIntersectionOptions = new SolidCurveIntersectionOptions();
         // Invert keeps the segments outside the solid instead of those inside.
-        var options = invert ? SolidCurveIntersectionMode.CurveSegmentsOutside : SolidCurveIntersectionMode.CurveSegmentsInside;
-        _solidCurveIntersectionOptions.ResultType = options;
+        var resultType = invert ? SolidCurveIntersectionMode.CurveSegmentsOutside : SolidCurveIntersectionMode.CurveSegmentsInside;
+        _solidCurveIntersectionOptions.ResultType = resultType;
     }
 
     public IList<TResult> Intersect(IList<Curve> curves)

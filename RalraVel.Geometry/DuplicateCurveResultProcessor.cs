@@ -20,8 +20,7 @@ public class DuplicateCurveResultProcessor<TResult, TCurve>
 
     private SetComparisonResult Intersect(Autodesk.Revit.DB.Curve curve, Autodesk.Revit.DB.Curve otherCurve)
     {
-        var revitType = curve.Intersect(otherCurve);
-        return revitType;
+        return curve.Intersect(otherCurve);
     }
 
     private void PushCollectionOntoStack<T>(Stack<T> stack, IList<T> collection)

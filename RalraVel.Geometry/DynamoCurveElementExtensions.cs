@@ -14,8 +14,6 @@ public static class DynamoCurveElementExtensions
     {
         // The cast throws when the internal element is not a Revit curve element.
         var revitCurveElement = (Autodesk.Revit.DB.CurveElement)curveElement.InternalElement;
-        var curveGeometry = revitCurveElement.GeometryCurve;
-
-        return curveGeometry;
+        return revitCurveElement.GeometryCurve;
     }
 }

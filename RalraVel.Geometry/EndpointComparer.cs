@@ -27,15 +27,15 @@ internal sealed class EndpointComparer : ICurveComparer
         // compared with this start and its midpoint with the midpoint.
         if (!isCoincident) otherStartMidEndPoints.Reverse();
 
-        var midPointCoincidentTraces = new List<bool>();
+        var pointsCoincide = new List<bool>();
         for (var i = 0; i < startMidEndPoints.Count; i++)
         {
-            var ptMid = startMidEndPoints[i];
-            var ptMidTest = otherStartMidEndPoints[i];
-            var isXyzAlmostEqual = ptMid.IsAlmostEqualTo(ptMidTest);
-            midPointCoincidentTraces.Add(isXyzAlmostEqual);
+            var point = startMidEndPoints[i];
+            var otherPoint = otherStartMidEndPoints[i];
+            var isXyzAlmostEqual = point.IsAlmostEqualTo(otherPoint);
+            pointsCoincide.Add(isXyzAlmostEqual);
         }
 
-        return midPointCoincidentTraces.All(p => p);
+        return pointsCoincide.All(p => p);
     }
 }
