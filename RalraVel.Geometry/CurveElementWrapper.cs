@@ -13,9 +13,9 @@ public class CurveElementWrapper : ICurveWrapper<CurveElement>
     public CurveElementWrapper(CurveElement curve)
     {
         Curve = curve;
-        // The cast assumes the wrapped element's internal element is a Revit curve element; any
-        // other element throws here.
-        RevitCurve = ((Autodesk.Revit.DB.CurveElement) curve.InternalElement).GeometryCurve;
+        // The wrapped element's internal element must be a Revit curve element; any other element
+        // throws here.
+        RevitCurve = curve.GetCurve();
     }
 
     public Curve RevitCurve
